@@ -1,0 +1,41 @@
+/*
+ * Plain stand-in for the Unity engine: the legacy Network and MasterServer, in memory. A server
+ * runs on this machine, the master server lists the hosts registered here, and no traffic leaves
+ * the process.
+ */
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+public class HostData {
+	public string gameName, comment;
+	public int connectedPlayers, playerLimit, port;
+	public string[] ip;
+}
+
+public static class Network {
+	internal static int serverPort, serverConnections;
+
+	public static void InitializeServer(int connections, int listenPort, bool useNat) {
+		serverConnections = connections;
+		serverPort = listenPort;
+	}
+
+	public static bool HavePublicAddress() { return false; }
+
+	// Joining a host counts one more player on it.
+	public static void Connect(HostData host) { host.connectedPlayers++; }
+}
+
+public static class MasterServer {
+	internal static List<HostData> hosts = new List<HostData>();
+
+	// Lists the server running here; the server itself is its first player.
+	public static void RegisterHost(string gameTypeName, string gameName, string comment) {
+		hosts.Add(new HostData { gameName = gameName, comment = comment, connectedPlayers = 1,
+			playerLimit = Network.serverConnections, port = Network.serverPort, ip = new[] { "127.0.0.1" } });
+	}
+
+	public static HostData[] PollHostList() { return hosts.ToArray(); }
+}
+}
