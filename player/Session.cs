@@ -32,6 +32,8 @@ public class Session {
 				Host.Frame();
 				Host.SetFingers();
 				Host.Frame();
+				// A button acts when released; the next frame shows what it did.
+				Host.Frame();
 				break;
 			case "down":
 			case "move":
@@ -40,6 +42,7 @@ public class Session {
 				break;
 			case "up":
 				Host.SetFingers();
+				Host.Frame();
 				Host.Frame();
 				break;
 			case "pinch":

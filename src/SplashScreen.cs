@@ -17,9 +17,8 @@ public class SplashScreen : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// Width and height are ints, so the ratio is truncated before it is stored. A 512 by 256
-		// image gives 2, and a 300 by 200 image gives 1.
-		widthModifier=splashName.width/splashName.height;
+		// The name image's aspect ratio: a 512 by 256 image gives 2, and a 300 by 200 image gives 1.5.
+		widthModifier=(float)splashName.width/splashName.height;
 		relativeWidth=(int)((Screen.width)*widthModifier);
 		// Centers the name image. With a ratio of 2 on a screen 1000 wide, the image is 2000 wide
 		// and starts at -500.

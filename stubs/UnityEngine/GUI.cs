@@ -98,7 +98,7 @@ public static class GUI {
 
 // Items placed one after another: rows down, horizontal groups across, sized from their text.
 public static class GUILayout {
-	const float charWidth = 10, itemHeight = 30;
+	const float charWidth = 6, padding = 8, itemHeight = 30;
 	static float x, y, rowHeight;
 	static bool horizontal;
 
@@ -115,7 +115,7 @@ public static class GUILayout {
 		return r;
 	}
 
-	static Rect Sized(string text) { return Next(text.Length * charWidth + charWidth, itemHeight); }
+	static Rect Sized(string text) { return Next(text.Length * charWidth + padding, itemHeight); }
 
 	public static void BeginHorizontal() { horizontal = true; x = 0; rowHeight = 0; }
 	public static void EndHorizontal() { horizontal = false; x = 0; y += rowHeight; }

@@ -89,8 +89,9 @@ public static class Physics {
 			near = Math.Max(near, Math.Min(a, b));
 			far = Math.Min(far, Math.Max(a, b));
 		}
+		// A box that the ray starts inside is left out, so a body never lands inside another.
 		t = Math.Max(near, 0);
-		return near <= far && near >= -1e-3f;
+		return near <= far && near >= -1e-3f && far > 1e-3f;
 	}
 
 	// One physics step: free bodies, lowest first, drop onto whatever lies below them.
