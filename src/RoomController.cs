@@ -223,12 +223,11 @@ public GameObject dieFourSided;
 					bomb.transform.position.z < negativeBounds.z ||
 					bomb.transform.position.z > positiveBounds.z){
 					 
-					// Same wall test as for dice, but the bomb is placed at ±18 on x or z instead
-					// of ±11.
+					// Same wall test and return point as for dice.
 					if(bomb.transform.position.x < negativeBounds.x){
-						respawnLocation = new Vector3(-18, bomb.transform.position.y, bomb.transform.position.z);
+						respawnLocation = new Vector3(-11, bomb.transform.position.y, bomb.transform.position.z);
 					}else if(bomb.transform.position.x > positiveBounds.x){
-						respawnLocation = new Vector3(18, bomb.transform.position.y, bomb.transform.position.z);
+						respawnLocation = new Vector3(11, bomb.transform.position.y, bomb.transform.position.z);
 					}
 					if(bomb.transform.position.y < negativeBounds.y){
 						respawnLocation = new Vector3(bomb.transform.position.x, 2, bomb.transform.position.z);
@@ -236,9 +235,9 @@ public GameObject dieFourSided;
 						respawnLocation = new Vector3(bomb.transform.position.x, 24, bomb.transform.position.z);
 					}
 					if(bomb.transform.position.z < negativeBounds.z){
-						respawnLocation = new Vector3(bomb.transform.position.x, bomb.transform.position.y, -18);
+						respawnLocation = new Vector3(bomb.transform.position.x, bomb.transform.position.y, -11);
 					}else if(bomb.transform.position.z > positiveBounds.z){
-						respawnLocation = new Vector3(bomb.transform.position.x, bomb.transform.position.y, 18);
+						respawnLocation = new Vector3(bomb.transform.position.x, bomb.transform.position.y, 11);
 					}
 					bomb.transform.position = respawnLocation;
 					bomb.transform.rotation = Random.rotation;

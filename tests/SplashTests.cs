@@ -4,10 +4,11 @@ public class SplashTests {
 	[Fact]
 	public void SplashDrawsThenLoadsTheGame() {
 		var play = new Play(0);
-		string splash = play.Do("gui");
+		string splash = play.Gui();
 		Assert.Contains("texture (0, 0, 480, 800) splashBackGround", splash);
-		Assert.Contains("splashName", splash);
-		Assert.Contains("splashLogo", splash);
+		// The 512 x 256 name keeps its 2:1 shape across the screen.
+		Assert.Contains("texture (-240, 0, 960, 800) splashName", splash);
+		Assert.Contains("texture (288, 240, 96, 96) splashLogo", splash);
 		string game = play.Do("wait 3.2", "gui");
 		Assert.Contains("button (0, 230, 480, 58) \"Continue\"", game);
 		Assert.Contains("\"Skip\"", game);
