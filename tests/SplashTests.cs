@@ -1,3 +1,5 @@
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 public class SplashTests {
@@ -12,5 +14,15 @@ public class SplashTests {
 		string game = play.Do("wait 3.2", "gui");
 		Assert.Contains("button (0, 230, 480, 58) \"Continue\"", game);
 		Assert.Contains("\"Skip\"", game);
+	}
+
+	[Fact]
+	public void NameKeepsItsAspectRatio() {
+		var play = new Play(0);
+		var splash = new GameObject("Wide Name").AddComponent<SplashScreen>();
+		typeof(SplashScreen).GetField("splashName", BindingFlags.Instance | BindingFlags.NonPublic)
+			.SetValue(splash, new Texture2D(300, 200) { name = "wideName" });
+		// 300 x 200 is 1.5 wide: 720 pixels, centred.
+		Assert.Contains("texture (-120, 0, 720, 800) wideName", play.Do("wait 0.1", "gui"));
 	}
 }
