@@ -93,8 +93,6 @@ public class GameObject : Object {
 	internal bool inScene = true;
 	public string tag = "Untagged";
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name) {
 		this.name = name;
 		components.Add(new Transform { gameObject = this });
@@ -140,8 +138,8 @@ public class Component : Object {
 	public Transform transform { get { return gameObject.transform; } }
 	public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 	public Renderer renderer { get { return gameObject.renderer; } }
-	public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-	public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+	public string tag { get { return gameObject.tag; } }
+	public override string name { get { return gameObject.name; } }
 
 	internal override bool Alive { get { return !destroyed && gameObject != null && !gameObject.destroyed; } }
 
