@@ -63,7 +63,8 @@ public static class Physics {
 		return Raycast(ray, null, out hit);
 	}
 
-	// The nearest box the ray enters, leaving out the boxes of one hierarchy.
+	// The nearest box the ray enters, leaving out the boxes of one hierarchy; of two at the same
+	// distance the later made wins (the table lies on the ground).
 	internal static bool Raycast(Ray ray, Transform ignore, out RaycastHit hit) {
 		hit = new RaycastHit { distance = float.MaxValue };
 		foreach (BoxCollider box in Host.All<BoxCollider>()) {
