@@ -30,8 +30,9 @@ public static class Network {
 public static class MasterServer {
 	internal static List<HostData> hosts = new List<HostData>();
 
-	// Lists the server running here; the server itself is its first player.
+	// Lists the server running here, once; the server itself is its first player.
 	public static void RegisterHost(string gameTypeName, string gameName, string comment) {
+		hosts.RemoveAll(h => h.port == Network.serverPort);
 		hosts.Add(new HostData { gameName = gameName, comment = comment, connectedPlayers = 1,
 			playerLimit = Network.serverConnections, port = Network.serverPort, ip = new[] { "127.0.0.1" } });
 	}
