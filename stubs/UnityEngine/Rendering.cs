@@ -23,7 +23,7 @@ public class WebCamTexture : Texture {
 	// The phone's one camera, on its back.
 	public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Back Camera", isFrontFacing = false } }; } }
 
-	public WebCamTexture(string deviceName) { name = deviceName; width = 640; height = 480; }
+	public WebCamTexture(string deviceName) { name = deviceName; }
 	public void Play() { isPlaying = true; }
 	public void Stop() { isPlaying = false; }
 }
