@@ -325,7 +325,7 @@ public class InputController : MonoBehaviour {
 			
 			if(tabBarAddDice.RunGUI())
 			{
-				if(dice.Length < 21)
+				if(dice.Length < 20)
 				{
 					if(!addingDice)
 					{
@@ -538,6 +538,7 @@ public class InputController : MonoBehaviour {
 			} 
 			else if (menu)
 			{
+				adController.DestroyBanner();
 				menu = false;
 				Time.timeScale = 1;
 			}
@@ -555,11 +556,15 @@ public class InputController : MonoBehaviour {
 			}
 			else if (menu) 
 			{
+				adController.DestroyBanner();
 				menu = false;
 				Time.timeScale = 1;
 			} 
 			else 
 			{
+				addingDice = false;
+				adController.CreateBannerView();
+				Time.timeScale = 0;
 				menu = true;
 			}
 		}

@@ -24,8 +24,8 @@ public class LookAndAddTests {
 		Assert.Contains(string.Format(Selected, 272), play.Do(Play.AddDice, "gui"));
 		play.Do("tap 240 200");
 		var room = Play.Find<RoomController>("Room");
-		// The two starting dice and 19 more make 21.
-		for (int i = 0; i < 19; i++) room.AddDice(6, "leopardRed");
+		// The two starting dice and 18 more make 20.
+		for (int i = 0; i < 18; i++) room.AddDice(6, "leopardRed");
 		string notice = play.Do(Play.AddDice, "gui");
 		Assert.Contains("\"The most dice are already on the table.\"", notice);
 		Assert.DoesNotContain("fourSidedButton", notice);

@@ -105,13 +105,24 @@ public class MenuTests {
 		Assert.Contains(MenuShown, play.Do("key Escape", "gui"));
 		play.Do(LoadDice);
 		Assert.Contains(MenuShown, play.Do("key Escape", "gui"));
-		Assert.Contains(HudShown, play.Do("key Escape", "gui"));
+		string resumed = play.Do("key Escape", "gui");
+		Assert.Contains(HudShown, resumed);
+		Assert.Contains("ads: banner hidden\nads: banner destroyed", resumed.Replace("\r", ""));
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("\"Do you want to quit?\"", play.Do("key Escape", "gui"));
 		play.Do(DialogLeft, Play.MenuTab, SaveDice);
 		Assert.Contains(MenuShown, play.Do("key Menu", "gui"));
-		Assert.Contains(HudShown, play.Do("key Menu", "gui"));
-		Assert.Contains(MenuShown, play.Do("key Menu", "gui"));
+		string closed = play.Do("key Menu", "gui");
+		Assert.Contains(HudShown, closed);
+		Assert.Contains("ads: banner hidden\nads: banner destroyed", closed.Replace("\r", ""));
+		// The Menu key opens the menu as the Menu tab does, and its buttons work.
+		string opened = play.Do("key Menu", "gui");
+		Assert.Contains(MenuShown, opened);
+		Assert.Contains("ads: banner shown", opened);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("\"Enter a name for the saved dice:\"", play.Do(SaveDice, "gui"));
+		Assert.Contains(HudShown, play.Do("key Menu", Continue, "gui"));
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
