@@ -94,7 +94,8 @@ public class Session {
 	void PrintGui() {
 		foreach (Host.Drawing d in Host.Drawn) {
 			string text = d.kind == "texture" || d.kind == "slider" ? d.text : "\"" + d.text + "\"";
-			output.WriteLine("{0} {1} {2}{3}", d.kind, d.rect, text, d.enabled ? "" : " (disabled)");
+			string size = d.kind == "label" || d.kind == "button" || d.kind == "textarea" ? " size " + d.fontSize : "";
+			output.WriteLine("{0} {1} {2}{3}{4}", d.kind, d.rect, text, size, d.enabled ? "" : " (disabled)");
 		}
 	}
 

@@ -60,6 +60,7 @@ public class HandlingTests {
 		Near(new Vector3(0, 15, 0), other.transform.position);
 
 		play.Roll();
+		Assert.Equal(Vector3.zero, top.rigidbody.velocity);
 		Quaternion before = other.transform.rotation;
 		string sparked = play.Do("down " + Play.At(other), OnReRoll, "up", "scene");
 		Assert.Contains("Sparks(Clone)", sparked);

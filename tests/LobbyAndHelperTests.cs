@@ -25,8 +25,8 @@ public class LobbyAndHelperTests {
 		Assert.Contains("\"[127.0.0.1:25002", hosts);
 		Assert.Contains("\"l33t game for all\"", hosts);
 		Assert.DoesNotContain("Start Server", hosts);
-		// The row's Connect button joins the host, which now counts the player.
-		Assert.Contains("\"JohnDoes game 2 / 32\"", play.Do("tap 390 15", "gui"));
+		// The row's Connect button joins the host, which now counts the player, once.
+		Assert.Contains("\"JohnDoes game 2 / 32\"", play.Do("tap 390 15", "tap 390 15", "gui"));
 	}
 
 	[Fact]
@@ -46,10 +46,9 @@ public class LobbyAndHelperTests {
 			GUI.Label(new Rect(0, 600, 100, 20), "After");
 		});
 		string gui = play.Do("wait 0.1", "gui");
-		Assert.Contains("texture (0, 200, 100, 80) back\nbutton (0, 200, 100, 80) \"\"\ntexture (30, 232, 40, 32) icon\nlabel (5, 212, 90, 16) \"Tab\"", gui);
 		// The label's size fits its own rect: 90 / 3 characters, capped at 80% of 16.
-		Assert.Equal(12, GUI.skin.label.fontSize);
-		Assert.Contains("button (0, 410, 200, 30) \"Row\"\n", gui);
+		Assert.Contains("texture (0, 200, 100, 80) back\nbutton (0, 200, 100, 80) \"\" size 0\ntexture (30, 232, 40, 32) icon\nlabel (5, 212, 90, 16) \"Tab\" size 12", gui);
+		Assert.Contains("button (0, 410, 200, 30) \"Row\" size 0\n", gui);
 		play.Do("tap 50 240", "tap 100 420");
 		Assert.Equal(1, tabPresses);
 		Assert.Equal(1, rowPresses);
@@ -58,8 +57,8 @@ public class LobbyAndHelperTests {
 		gui = play.Do("tap 100 420", "gui");
 		Assert.Equal(1, rowPresses);
 		Assert.Equal(2, rowAlpha);
-		Assert.Contains("button (0, 410, 200, 30) \"Row\" (disabled)", gui);
-		Assert.Contains("label (0, 600, 100, 20) \"After\"\n", gui);
+		Assert.Contains("button (0, 410, 200, 30) \"Row\" size 0 (disabled)", gui);
+		Assert.Contains("label (0, 600, 100, 20) \"After\" size 12\n", gui);
 		list.SetMoving(false);
 		play.Do("tap 100 420");
 		Assert.Equal(2, rowPresses);
@@ -112,15 +111,16 @@ public class LobbyAndHelperTests {
 			plain.RunGUI();
 		});
 		string gui = play.Do("wait 0.1", "gui");
-		Assert.Contains("button (40, 200, 200, 60) \"\"\ntexture (100, 224, 80, 24) icon\nlabel (50, 209, 180, 12) \"Tab\"", gui);
-		Assert.Contains("texture (300, 200, 100, 80) back\nbutton (300, 200, 100, 80) \"\"\nlabel (305, 212, 90, 16) \"Plain\"", gui);
+		Assert.Contains("button (40, 200, 200, 60) \"\" size 0\ntexture (100, 224, 80, 24) icon\nlabel (50, 209, 180, 12) \"Tab\" size 9", gui);
+		Assert.Contains("texture (300, 200, 100, 80) back\nbutton (300, 200, 100, 80) \"\" size 0\nlabel (305, 212, 90, 16) \"Plain\" size 12", gui);
 		Assert.Equal(2, gui.Split('\n').Count(l => l.StartsWith("texture")));
-		// Moved down and given another icon: x and sizes kept, the old place no longer answers.
+		// Moved down and given another icon: x and sizes kept, the old place no longer answers, nor
+		// does a press that slides onto the new place.
 		item.SetYPosition(400);
 		item.SetIcon(Texture("other"));
-		gui = play.Do("tap 140 230", "gui");
+		gui = play.Do("tap 140 230", "down 140 230", "move 140 430", "up", "gui");
 		Assert.Equal(0, presses);
-		Assert.Contains("button (40, 400, 200, 60) \"\"\ntexture (100, 424, 80, 24) other\nlabel (50, 409, 180, 12) \"Tab\"", gui);
+		Assert.Contains("button (40, 400, 200, 60) \"\" size 0\ntexture (100, 424, 80, 24) other\nlabel (50, 409, 180, 12) \"Tab\" size 9", gui);
 		play.Do("tap 140 430");
 		Assert.Equal(1, presses);
 	}

@@ -8,7 +8,7 @@ public class MenuTests {
 	// Menu rows, save dialog and exit question buttons, load menu rows (slot 0 at y 92, 62 apart).
 	const string Continue = "tap 240 220", SaveDice = "tap 240 340", LoadDice = "tap 240 460", Quit = "tap 240 580",
 		DialogRight = "tap 336 490", DialogLeft = "tap 144 490", LoadBack = "tap 240 712";
-	const string MenuShown = "label (48, 160, 384, 120) \"Continue\"", HudShown = "label (389, 718, 86, 19) \"Menu\"";
+	const string MenuShown = "label (48, 160, 384, 120) \"Continue\" size 42", HudShown = "label (389, 718, 86, 19) \"Menu\"";
 
 	// Each die as "sides skin", sorted.
 	static string DiceSet() {
@@ -58,7 +58,7 @@ public class MenuTests {
 		string list = play.Do(Play.MenuTab, LoadDice, "gui");
 		Assert.Contains("button (120, 62, 240, 60) \"Mixed\"", list);
 		Assert.Contains("button (360, 62, 80, 60) \"Delete\"", list);
-		Assert.Equal(9, list.Split('\n').Count(l => l.EndsWith("\"Empty\"")));
+		Assert.Equal(9, list.Split('\n').Count(l => l.Contains("\"Empty\"")));
 		string loaded = play.Do("tap 240 92");
 		Assert.Contains("ads: interstitial shown", loaded);
 		Assert.Equal(set, DiceSet());

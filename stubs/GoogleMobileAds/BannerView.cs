@@ -6,10 +6,6 @@ using System;
 
 namespace GoogleMobileAds.Api {
 public class BannerView {
-	private enum State { Hidden, Shown, Destroyed }
-
-	private State state = State.Hidden;
-
 	public event EventHandler<EventArgs> AdLoaded;
 // Never raised here: no user taps this banner
 #pragma warning disable 0067
@@ -24,21 +20,20 @@ public class BannerView {
 
 	// Loads at once
 	public void LoadAd(AdRequest request) {
-		AdLoaded?.Invoke(this, EventArgs.Empty);
+		if (AdLoaded != null) {
+			AdLoaded(this, EventArgs.Empty);
+		}
 	}
 
 	public void Show() {
-		state = State.Shown;
 		Console.Out.WriteLine("ads: banner shown");
 	}
 
 	public void Hide() {
-		state = State.Hidden;
 		Console.Out.WriteLine("ads: banner hidden");
 	}
 
 	public void Destroy() {
-		state = State.Destroyed;
 		Console.Out.WriteLine("ads: banner destroyed");
 	}
 }

@@ -23,7 +23,9 @@ public class InterstitialAd {
 
 	public void LoadAd(AdRequest request) {
 		loaded = true;
-		AdLoaded?.Invoke(this, EventArgs.Empty);
+		if (AdLoaded != null) {
+			AdLoaded(this, EventArgs.Empty);
+		}
 	}
 
 	public bool IsLoaded() {
@@ -33,9 +35,15 @@ public class InterstitialAd {
 	// Opens, then the user closes it
 	public void Show() {
 		Console.Out.WriteLine("ads: interstitial shown");
-		AdOpened?.Invoke(this, EventArgs.Empty);
-		AdClosing?.Invoke(this, EventArgs.Empty);
-		AdClosed?.Invoke(this, EventArgs.Empty);
+		if (AdOpened != null) {
+			AdOpened(this, EventArgs.Empty);
+		}
+		if (AdClosing != null) {
+			AdClosing(this, EventArgs.Empty);
+		}
+		if (AdClosed != null) {
+			AdClosed(this, EventArgs.Empty);
+		}
 	}
 
 	public void Destroy() {

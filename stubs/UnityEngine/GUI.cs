@@ -1,15 +1,15 @@
 /*
  * Plain stand-in for the Unity engine: the immediate-mode GUI. Nothing is painted; every control,
- * label and texture is recorded with its on-screen rect for the host to read. A button is pressed
- * on the frame the finger is released inside it, while enabled, for the first such control of a
- * behaviour's OnGUI pass.
+ * label and texture is recorded with its on-screen rect (and text its font size) for the host to
+ * read. A button is pressed on the frame the finger is released inside it, if it went down inside
+ * it too, while enabled, for the first such control of a behaviour's OnGUI pass.
  */
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+public enum ScaleMode { StretchToFill, ScaleToFit }
 
 public static class GUI {
 	public delegate void WindowFunction(int id);
@@ -32,27 +32,29 @@ public static class GUI {
 	}
 
 	// The finger in GUI space, origin at the top left.
-	static Vector2 Pointer { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
+	static Vector2 Pointer { get { return InGui(Input.mousePosition); } }
 
-	static Rect Record(string kind, Rect position, string text) {
+	static Vector2 InGui(Vector3 point) { return new Vector2(point.x, Screen.height - point.y); }
+
+	static Rect Record(string kind, Rect position, string text, GUIStyle style = null) {
 		var r = new Rect(position.x + offset.x, position.y + offset.y, position.width, position.height);
-		Host.drawn.Add(new Host.Drawing { kind = kind, rect = r, text = text, enabled = enabled });
+		Host.drawn.Add(new Host.Drawing { kind = kind, rect = r, text = text, enabled = enabled, fontSize = style != null ? style.fontSize : 0 });
 		return r;
 	}
 
 	static string NameOf(Texture image) { return image != null ? image.name : "(none)"; }
 
 	static bool Press(Rect r) {
-		if (!enabled || used || !Input.GetMouseButtonUp(0) || !r.Contains(Pointer)) return false;
+		if (!enabled || used || !Input.GetMouseButtonUp(0) || !r.Contains(Pointer) || !r.Contains(InGui(Input.pressedAt))) return false;
 		used = true;
 		return true;
 	}
 
 	public static void DrawTexture(Rect position, Texture image) { Record("texture", position, NameOf(image)); }
 	public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
-	public static void Label(Rect position, string text) { Record("label", position, text); }
-	public static bool Button(Rect position, string text) { return Press(Record("button", position, text)); }
-	public static bool Button(Rect position, Texture image) { return Press(Record("button", position, NameOf(image))); }
+	public static void Label(Rect position, string text) { Record("label", position, text, skin.label); }
+	public static bool Button(Rect position, string text) { return Press(Record("button", position, text, skin.button)); }
+	public static bool Button(Rect position, Texture image) { return Press(Record("button", position, NameOf(image), skin.button)); }
 
 	public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) {
 		Rect r = Record("slider", position, null);
@@ -65,7 +67,7 @@ public static class GUI {
 
 	public static string TextArea(Rect position, string text, int maxLength) {
 		if (text.Length > maxLength) text = text.Substring(0, maxLength);
-		Record("textarea", position, text);
+		Record("textarea", position, text, skin.textArea);
 		return text;
 	}
 

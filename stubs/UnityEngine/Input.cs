@@ -14,7 +14,7 @@ public struct Touch {
 public static class Input {
 	internal static Touch[] fingers = new Touch[0];
 	internal static bool[] held = new bool[2], wasHeld = new bool[2];
-	internal static Vector3 pointer;
+	internal static Vector3 pointer, pressedAt;
 	internal static float axisX, axisY;
 	internal static KeyCode? keyUp;
 

@@ -15,6 +15,7 @@ public class HostData {
 
 public static class Network {
 	internal static int serverPort, serverConnections;
+	internal static List<HostData> joined = new List<HostData>();
 
 	public static void InitializeServer(int connections, int listenPort, bool useNat) {
 		serverConnections = connections;
@@ -23,8 +24,12 @@ public static class Network {
 
 	public static bool HavePublicAddress() { return false; }
 
-	// Joining a host counts one more player on it.
-	public static void Connect(HostData host) { host.connectedPlayers++; }
+	// Joining a host counts one more player on it, once.
+	public static void Connect(HostData host) {
+		if (joined.Contains(host)) return;
+		joined.Add(host);
+		host.connectedPlayers++;
+	}
 }
 
 public static class MasterServer {

@@ -1,7 +1,8 @@
 /*
  * Plain stand-in for the Unity engine: bodies, box colliders, rays and the camera. Forces change
  * a body's velocity and are kept, not simulated; each physics step a free body drops straight
- * down onto the collider below it and rests there until code moves, releases or pushes it.
+ * down onto the collider below it and rests there, its velocity spent, until code moves, releases
+ * or pushes it.
  */
 using System;
 using System.Collections.Generic;
@@ -10,8 +11,7 @@ namespace UnityEngine {
 
 public class Rigidbody : Component {
 	bool kinematic;
-	Vector3 bodyVelocity;
-	internal Vector3 angularVelocity;
+	internal Vector3 bodyVelocity;
 	internal bool resting;
 	public bool freezeRotation;
 
@@ -25,10 +25,11 @@ public class Rigidbody : Component {
 
 	public Vector3 velocity { get { return bodyVelocity; } set { bodyVelocity = value; resting = false; } }
 
-	// Unity's default force mode: a force acts for one fixed step (0.02 s) on a mass of 1.
-	public void AddForce(Vector3 force) { velocity += force * 0.02f; }
+	// Unity's default force mode: a force acts for one fixed step (0.02 s) on a mass of 1. A
+	// kinematic body takes no force.
+	public void AddForce(Vector3 force) { if (!kinematic) velocity += force * 0.02f; }
 	public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
-	public void AddTorque(Vector3 torque) { angularVelocity += torque * 0.02f; resting = false; }
+	public void AddTorque(Vector3 torque) { if (!kinematic) resting = false; }
 }
 
 public class Collider : Component {
@@ -110,6 +111,7 @@ public static class Physics {
 			if (!Raycast(new Ray(t.position - new Vector3(0, bottom, 0), -Vector3.up), t, out hit)) continue;
 			t.position = hit.point + new Vector3(0, bottom, 0);
 			body.resting = true;
+			body.bodyVelocity = Vector3.zero;
 			Collider other = hit.collider;
 			Rigidbody otherBody = null;
 			for (Transform p = other.transform; p != null && otherBody == null; p = p.parent) otherBody = p.GetComponent<Rigidbody>();
