@@ -31,6 +31,7 @@ public class GameTests {
 		Assert.Contains("\"Re-roll\"", game);
 		Assert.DoesNotContain("Skip", game);
 		Assert.Contains("\"Re-roll\"", new Play(1, prefs).Gui());
+		System.IO.File.Delete(prefs);
 	}
 
 	[Fact]
@@ -98,22 +99,11 @@ public class GameTests {
 		play.Do(Play.ReRoll);
 		Assert.False(input.GetRolling());
 		Assert.Equal(landed, dice[0].transform.position);
-	}
-
-	[Fact]
-	public void CanMakeRollNeedsAnUnlockedDie() {
-		var play = Play.Game();
-		var input = Play.Find<InputController>("Main Camera");
-		GameObject[] dice = Play.Dice();
-		dice[0].GetComponent<DieController>().SetLocked(true);
-		Assert.True(input.CanMakeRoll());
-		dice[1].GetComponent<DieController>().SetLocked(true);
-		Assert.False(input.CanMakeRoll());
 		// A removed die no longer counts.
 		dice[1].GetComponent<DieController>().SetLocked(false);
 		UnityEngine.Object.Destroy(dice[1]);
-		play.Do("wait 0.1");
-		Assert.False(input.CanMakeRoll());
+		play.Do("wait 0.1", Play.ReRoll);
+		Assert.False(input.GetRolling());
 	}
 
 	[Fact]

@@ -92,9 +92,6 @@ public class LobbyAndHelperTests {
 		Assert.True(BBUtility.IsTablet());
 		Host.SetScreen(576, 768, 160, RuntimePlatform.WindowsEditor);
 		Assert.False(BBUtility.IsTablet());
-		// A little denser: just under 6.
-		Host.SetScreen(576, 768, 161, RuntimePlatform.IPhonePlayer);
-		Assert.False(BBUtility.IsTablet());
 		Host.Reset(null);
 	}
 

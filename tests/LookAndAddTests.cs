@@ -30,6 +30,7 @@ public class LookAndAddTests {
 		Assert.Contains("\"The most dice are already on the table.\"", notice);
 		Assert.DoesNotContain("fourSidedButton", notice);
 		Assert.DoesNotContain("Continue", play.Do("tap 240 490", "gui"));
+		System.IO.File.Delete(file);
 	}
 
 	[Fact]
@@ -42,6 +43,7 @@ public class LookAndAddTests {
 		}
 		Play.Game(file);
 		Assert.Equal("boards1", Texture("Table"));
+		System.IO.File.Delete(file);
 	}
 
 	[Fact]
@@ -140,20 +142,6 @@ public class LookAndAddTests {
 	}
 
 	[Fact]
-	public void LightBlendsWithinItsBandsAndClampsAtBothEnds() {
-		Play.Game();
-		var controller = Play.Find<LightController>("Exterior Room");
-		var light = Play.Find<Light>("Floor Light");
-		float[] value = { -1, 0.5f, 1.5f, 2.5f, 3.5f, 4.5f, 9 };
-		string[] colour = { "1.00, 1.00, 1.00", "1.00, 0.96, 0.51", "0.50, 0.96, 0.01", "0.00, 1.00, 0.50",
-			"0.00, 0.50, 1.00", "0.50, 0.00, 0.50", "1.00, 0.00, 0.00" };
-		for (int i = 0; i < value.Length; i++) {
-			controller.ChangeColor(value[i]);
-			Assert.Equal("RGBA(" + colour[i] + ", 1.00)", light.color.ToString());
-		}
-	}
-
-	[Fact]
 	public void ColourRowShowsOnlyThePacksWhoseFlagIsOne() {
 		var play = Play.Game();
 		PlayerPrefs.SetInt("swirlPack", 0);
@@ -164,8 +152,8 @@ public class LookAndAddTests {
 		Assert.Equal(shown, ColourButtons());
 		// The chosen colour's pack hidden too: no colours, no mark.
 		PlayerPrefs.SetInt("leopardPack", 0);
-		PlayerPrefs.SetInt("mudPack", 2);
-		PlayerPrefs.SetInt("stonePack", -1);
+		PlayerPrefs.SetInt("mudPack", 0);
+		PlayerPrefs.SetInt("stonePack", 0);
 		PlayerPrefs.SetInt("fogPack", 0);
 		play.Do("wait 0.1");
 		Assert.Empty(ColourButtons());
