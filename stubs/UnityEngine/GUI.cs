@@ -36,9 +36,9 @@ public static class GUI {
 
 	static Vector2 InGui(Vector3 point) { return new Vector2(point.x, Screen.height - point.y); }
 
-	static Rect Record(string kind, Rect position, string text, GUIStyle style = null) {
+	static Rect Record(string kind, Rect position, string text, int fontSize = 0) {
 		var r = new Rect(position.x + offset.x, position.y + offset.y, position.width, position.height);
-		Host.drawn.Add(new Host.Drawing { kind = kind, rect = r, text = text, enabled = enabled, fontSize = style != null ? style.fontSize : 0 });
+		Host.drawn.Add(new Host.Drawing { kind = kind, rect = r, text = text, enabled = enabled, fontSize = fontSize });
 		return r;
 	}
 
@@ -52,9 +52,9 @@ public static class GUI {
 
 	public static void DrawTexture(Rect position, Texture image) { Record("texture", position, NameOf(image)); }
 	public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
-	public static void Label(Rect position, string text) { Record("label", position, text, skin.label); }
-	public static bool Button(Rect position, string text) { return Press(Record("button", position, text, skin.button)); }
-	public static bool Button(Rect position, Texture image) { return Press(Record("button", position, NameOf(image), skin.button)); }
+	public static void Label(Rect position, string text) { Record("label", position, text, skin.label.fontSize); }
+	public static bool Button(Rect position, string text) { return Press(Record("button", position, text, skin.button.fontSize)); }
+	public static bool Button(Rect position, Texture image) { return Press(Record("button", position, NameOf(image), skin.button.fontSize)); }
 
 	public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) {
 		Rect r = Record("slider", position, null);
@@ -67,7 +67,7 @@ public static class GUI {
 
 	public static string TextArea(Rect position, string text, int maxLength) {
 		if (text.Length > maxLength) text = text.Substring(0, maxLength);
-		Record("textarea", position, text, skin.textArea);
+		Record("textarea", position, text, skin.textArea.fontSize);
 		return text;
 	}
 

@@ -1,8 +1,7 @@
 /*
  * Plain stand-in for the Unity engine: bodies, box colliders, rays and the camera. Forces change
  * a body's velocity and are kept, not simulated; each physics step a free body drops straight
- * down onto the collider below it and rests there, its velocity spent, until code moves, releases
- * or pushes it.
+ * down onto the collider below it and rests there until code moves, releases or pushes it.
  */
 using System;
 using System.Collections.Generic;
@@ -11,7 +10,7 @@ namespace UnityEngine {
 
 public class Rigidbody : Component {
 	bool kinematic;
-	internal Vector3 bodyVelocity;
+	Vector3 bodyVelocity;
 	internal bool resting;
 	public bool freezeRotation;
 
@@ -19,6 +18,7 @@ public class Rigidbody : Component {
 		get { return kinematic; }
 		set {
 			if (kinematic && !value) resting = false;
+			if (value) bodyVelocity = Vector3.zero;
 			kinematic = value;
 		}
 	}
@@ -26,7 +26,7 @@ public class Rigidbody : Component {
 	public Vector3 velocity { get { return bodyVelocity; } set { bodyVelocity = value; resting = false; } }
 
 	// Unity's default force mode: a force acts for one fixed step (0.02 s) on a mass of 1. A
-	// kinematic body takes no force.
+	// kinematic body, still from the moment it is made so, takes no force.
 	public void AddForce(Vector3 force) { if (!kinematic) velocity += force * 0.02f; }
 	public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
 	public void AddTorque(Vector3 torque) { if (!kinematic) resting = false; }
@@ -111,7 +111,6 @@ public static class Physics {
 			if (!Raycast(new Ray(t.position - new Vector3(0, bottom, 0), -Vector3.up), t, out hit)) continue;
 			t.position = hit.point + new Vector3(0, bottom, 0);
 			body.resting = true;
-			body.bodyVelocity = Vector3.zero;
 			Collider other = hit.collider;
 			Rigidbody otherBody = null;
 			for (Transform p = other.transform; p != null && otherBody == null; p = p.parent) otherBody = p.GetComponent<Rigidbody>();
