@@ -1,8 +1,8 @@
 /*
  * Test lobby built on Unity's legacy Network and MasterServer. The first screen has Connect, which
- * switches to the host list, and Start Server. The host list screen polls the master server on
- * every OnGUI call and draws one row per host with its name, player count, addresses, comment and
- * a Connect button.
+ * asks the master server for the host list and switches to it, and Start Server. The host list
+ * screen polls the master server on every OnGUI call and draws one row per host with its name,
+ * player count, addresses, comment and a Connect button.
  */
 using UnityEngine;
 
@@ -20,6 +20,7 @@ public class Client : MonoBehaviour
 	{
 		if (!viewHosts) {
 			if (GUI.Button (new Rect (10, buttonHeight * 0, buttonWidth, buttonHeight), "Connect")) {
+				MasterServer.RequestHostList ("MyUniqueGameType");
 				viewHosts = true;
 			}
 			if (GUI.Button (new Rect (10, buttonHeight * 1, buttonWidth, buttonHeight), "Start Server")) {

@@ -225,27 +225,27 @@ public class DieController : MonoBehaviour {
 
 
 		if (this.sides.Equals("fourSided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.fourSideNumbers;
 			}
 		} else if (this.sides.Equals("sixSided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.white;
 			}
 		} else if (this.sides.Equals("eightSided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.eightSideNumbers;
 			}
 		} else if (this.sides.Equals("tenSided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.tenSideNumbers;
 			}
 		} else if (this.sides.Equals("twelveSided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.twelveSideNumbers;
 			}
 		} else if (this.sides.Equals("twentySided")) {
-			if (!PlayerPrefs.GetString(colorOfDie).Equals("white")) {
+			if (!colorOfDie.Equals("white")) {
 				GetComponentInChildren<Renderer> ().materials [1].mainTexture = this.textures.twentySideNumbers;
 			}
 		}

@@ -644,7 +644,7 @@ public class InputController : MonoBehaviour {
 							}
 						}
 					} 
-					else 
+					else if (beginRolling) 
 					{
 						secondPos = ray.GetPoint (20);
 						deltaPos = secondPos - firstPos;
@@ -1144,6 +1144,7 @@ public class InputController : MonoBehaviour {
 		if (cameraOn)
 		{
 			webcamTexture.Stop();
+			board.renderer.material.mainTexture = boards [scene];
 			cameraOn = false;
 		} 
 		else 
@@ -1179,7 +1180,7 @@ public class InputController : MonoBehaviour {
 		{
 			if(die != null)
 			{
-				die.rigidbody.AddRelativeForce(new Vector3(die.transform.position.x - position.x, -25,
+				die.rigidbody.AddForce(new Vector3(die.transform.position.x - position.x, -25,
 			                                           die.transform.position.z - position.z) * (2500 / Vector3.Distance(position, die.transform.position)));
 			}
 		}

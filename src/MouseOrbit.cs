@@ -25,7 +25,7 @@ public class MouseOrbit : MonoBehaviour {
 	void Start () {
 	    var angles = transform.eulerAngles;
 	    x = angles.y;
-	    y = angles.x;
+	    y = angles.x > 180 ? angles.x - 360 : angles.x;
 		
 		// Make the rigid body not change rotation
 	   	if (rigidbody) {

@@ -206,9 +206,9 @@ public GameObject dieFourSided;
 						o.rigidbody.isKinematic = false;
 						o.transform.position = respawnLocation;
 						o.transform.rotation = Random.rotation;
-						// Speed is 200..400 along the direction from the world origin to the
-						// return point, plus a random spin about the up axis.
-						o.rigidbody.velocity = (respawnLocation - Vector3.zero).normalized * Random.Range(200.0f, 400.0f);
+						// Speed is 200..400 along the direction from the return point to the
+						// world origin, plus a random spin about the up axis.
+						o.rigidbody.velocity = (Vector3.zero - respawnLocation).normalized * Random.Range(200.0f, 400.0f);
 						o.rigidbody.AddTorque(Vector3.up * Random.Range(100.0f, 200.0f));
 					}
 				}

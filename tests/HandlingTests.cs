@@ -11,7 +11,7 @@ public class HandlingTests {
 		return dice[0].transform.position.y > dice[1].transform.position.y ? dice[0] : dice[1];
 	}
 
-	static void Near(Vector3 expected, Vector3 actual) {
+	public static void Near(Vector3 expected, Vector3 actual) {
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
 	}
 
@@ -86,8 +86,8 @@ public class HandlingTests {
 		Assert.Equal(11, p.x, 3);
 		Assert.NotEqual(turned, die.transform.rotation);
 		Assert.InRange(v.magnitude, 200, 400);
-		// Along the line from the room's middle to the return point.
-		Near(p.normalized, v.normalized);
+		// Along the line from the return point back to the room's middle.
+		Near(-p.normalized, v.normalized);
 
 		play.Do(Play.Bomb);
 		GameObject bomb = GameObject.Find("Bomb(Clone)");
@@ -152,6 +152,11 @@ public class HandlingTests {
 		Assert.Equal(36, cam.position.y, 3);
 		play.Do("pinch 200 400 280 400", "up");
 		Assert.Equal(40, cam.position.y, 3);
+
+		// Looking up from low down, a press at the top hits nothing: the hand stays, no roll begins.
+		play.Do(Play.ReRoll, "orbit 0 20", "down 240 30", "move 240 40", "up");
+		Near(Vector3.zero, hand.position);
+		Assert.True(Play.Find<InputController>("Main Camera").GetRolling());
 	}
 
 	[Fact]

@@ -54,6 +54,7 @@ public class LookAndAddTests {
 		Assert.True(picture.isPlaying);
 		play.Do(Play.CameraTab);
 		Assert.False(picture.isPlaying);
+		Assert.Equal("boards0", Texture("Table"));
 		play.Do(Play.CameraTab, Play.Board);
 		Assert.False(picture.isPlaying);
 		Assert.Equal("boards1", Texture("Table"));
@@ -87,8 +88,9 @@ public class LookAndAddTests {
 		Until(play, () => sound.clip.name == "boom");
 		Assert.Equal(before, die.velocity);
 		Until(play, () => bomb == null);
-		Assert.NotEqual(before, die.velocity);
-		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+		// Pushed away from the blast, whichever way the die is turned.
+		Vector3 away = die.transform.position - GameObject.Find("Explosion(Clone)").transform.position;
+		HandlingTests.Near(new Vector3(away.x, -25, away.z).normalized, (die.velocity - before).normalized);
 		play.Do(Play.Bomb);
 		Assert.NotNull(GameObject.Find("Bomb(Clone)"));
 	}

@@ -28,7 +28,6 @@ public class Rigidbody : Component {
 	// Unity's default force mode: a force acts for one fixed step (0.02 s) on a mass of 1. A
 	// kinematic body, still from the moment it is made so, takes no force.
 	public void AddForce(Vector3 force) { if (!kinematic) velocity += force * 0.02f; }
-	public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
 	public void AddTorque(Vector3 torque) { if (!kinematic) resting = false; }
 }
 
