@@ -1,8 +1,8 @@
 /*
  * Test lobby built on Unity's legacy Network and MasterServer. The first screen has Connect, which
- * asks the master server for the host list and switches to it, and Start Server. The host list
- * screen polls the master server on every OnGUI call and draws one row per host with its name,
- * player count, addresses, comment and a Connect button.
+ * switches to the host list, and Start Server. The host list screen polls the master server on
+ * every OnGUI call and draws one row per host with its name, player count, addresses, comment and
+ * a Connect button.
  */
 using UnityEngine;
 
