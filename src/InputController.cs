@@ -983,13 +983,13 @@ public class InputController : MonoBehaviour {
 		int counter = 1;
 		if (fourSides != 0) 		
 		{	
-			Rect four4Bounds = new Rect (0, hudButtonHeight * counter, Screen.width, hudButtonHeight);
-			GUI.DrawTexture(four4Bounds, GameObject.Find ("TextureController").
+			Rect fourBounds = new Rect (0, hudButtonHeight * counter, Screen.width, hudButtonHeight);
+			GUI.DrawTexture(fourBounds, GameObject.Find ("TextureController").
 			                GetComponent<MenuTextureController> ().blankButtonWide);
 			string text = thisLanguageManager.GetTextValue(keyFourSided) + " = " + four.ToString () + " / " + fourSides.ToString ();
 
-			GUI.skin.button.fontSize = BBUtility.GetFontSize (four4Bounds, text);
-			if (GUI.Button (four4Bounds, text)) 
+			GUI.skin.button.fontSize = BBUtility.GetFontSize (fourBounds, text);
+			if (GUI.Button (fourBounds, text)) 
 			{
 				showStats = false;
 			}
@@ -997,13 +997,13 @@ public class InputController : MonoBehaviour {
 		}
 		if (sixSides != 0) 
 		{
-			Rect six6Bounds = new Rect (0, hudButtonHeight * counter, Screen.width, hudButtonHeight);
-			GUI.DrawTexture(six6Bounds, GameObject.Find ("TextureController").
+			Rect sixBounds = new Rect (0, hudButtonHeight * counter, Screen.width, hudButtonHeight);
+			GUI.DrawTexture(sixBounds, GameObject.Find ("TextureController").
 			                GetComponent<MenuTextureController> ().blankButtonWide);
 			string text = thisLanguageManager.GetTextValue(keySixSided) + " = " + six.ToString () + " / " + sixSides.ToString ();
 
-			GUI.skin.button.fontSize = BBUtility.GetFontSize (six6Bounds, text);
-			if (GUI.Button (six6Bounds, text))
+			GUI.skin.button.fontSize = BBUtility.GetFontSize (sixBounds, text);
+			if (GUI.Button (sixBounds, text))
 			{
 				showStats = false;
 			}
