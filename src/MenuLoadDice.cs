@@ -65,8 +65,8 @@ public class MenuLoadDice : MonoBehaviour {
 				}
 
 				GUI.DrawTexture(new Rect(Screen.width / 2 + (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow), buttonWidth / 3, buttonHeight), textures.blankButtonWide);
-				string keyDelete = LanguageManager.Instance.GetTextValue(InputController.keyDelete);
-				GUI.skin.button.fontSize = BBUtility.GetFontSize((int)(buttonWidth / 3), buttonHeight, keyDelete.Length);
+				string deleteText = LanguageManager.Instance.GetTextValue(InputController.keyDelete);
+				GUI.skin.button.fontSize = BBUtility.GetFontSize(buttonWidth / 3, buttonHeight, deleteText.Length);
 
 				// The post-increment here moves to the next row only after both of the row's
 				// buttons are placed.
@@ -79,10 +79,10 @@ public class MenuLoadDice : MonoBehaviour {
 			}else{
 				// Custom Button
 				GUI.DrawTexture(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow), buttonWidth, buttonHeight), textures.blankButtonWide);
-				string keyEmpty = LanguageManager.Instance.GetTextValue(InputController.keyEmpty);
-				GUI.skin.button.fontSize = BBUtility.GetFontSize(buttonWidth, buttonHeight, keyEmpty.Length);
+				string emptyText = LanguageManager.Instance.GetTextValue(InputController.keyEmpty);
+				GUI.skin.button.fontSize = BBUtility.GetFontSize(buttonWidth, buttonHeight, emptyText.Length);
 
-				if(GUI.Button(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow++), buttonWidth, buttonHeight), keyEmpty)){
+				if(GUI.Button(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow++), buttonWidth, buttonHeight), emptyText)){
 				}	
 			}
 		}
@@ -91,9 +91,9 @@ public class MenuLoadDice : MonoBehaviour {
 			input.DoneLoading();
 		}
 		GUI.DrawTexture(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow), buttonWidth, buttonHeight), textures.blankButtonWide);
-		string keyBack = LanguageManager.Instance.GetTextValue(InputController.keyBack);
-		GUI.skin.label.fontSize = BBUtility.GetFontSize(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow), buttonWidth, buttonHeight), keyBack.Length);
-		GUI.Label(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * (buttonRow++)), buttonWidth, buttonHeight), keyBack);	
+		string backText = LanguageManager.Instance.GetTextValue(InputController.keyBack);
+		GUI.skin.label.fontSize = BBUtility.GetFontSize(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * buttonRow), buttonWidth, buttonHeight), backText.Length);
+		GUI.Label(new Rect(Screen.width / 2 - (buttonWidth / 2),((beginButtonHeight + buttonHeight) * (buttonRow++)), buttonWidth, buttonHeight), backText);	
 		// Always returns 1.
 		return 1;
 	}
