@@ -145,7 +145,7 @@ public class DiceDataController {
 	/// </summary>
 	/// <returns>The saves.</returns>
 	public int[] GetSaves() {
-		int[] result = new int[10];
+		int[] result = new int[saveSlots.Length];
 		for (int i = 0; i < saveSlots.Length; i++) {
 			result[i] += PlayerPrefs.GetInt(saveSlots[i], 0);
 
@@ -157,7 +157,7 @@ public class DiceDataController {
 	/// </summary>
 	/// <returns>The used slots. Nos idica cuantos slots no están vacíos</returns>
 	public int GetUsedSlots() {
-		int[] result = new int[10];
+		int[] result = new int[saveSlots.Length];
 		int j = 0;
 		for (int i = 0; i < saveSlots.Length; i++) {
 			result[i] += PlayerPrefs.GetInt(saveSlots[i], 0);
