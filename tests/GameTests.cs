@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-5: the first-run tutorial, rolling, re-rolling and the stats.
+// The first-run tutorial, rolling, re-rolling and the stats.
 public class GameTests {
 	static readonly string[] faces = { "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine", "Ten",
 		"Eleven", "Twelve", "Thirteen", "Fourteen", "Fifteen", "Sixteen", "Seventeen", "Eighteen", "Nineteen", "Twenty" };
