@@ -11,7 +11,7 @@ public class HandlingTests {
 		return dice[0].transform.position.y > dice[1].transform.position.y ? dice[0] : dice[1];
 	}
 
-	public static void Near(Vector3 expected, Vector3 actual) {
+	internal static void Near(Vector3 expected, Vector3 actual) {
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
 	}
 
